@@ -111,7 +111,11 @@ public class GameTests
             kinds.Add(piece.name);
             Assert.InRange(at.x, 11.8f, 12);
             Assert.InRange(at.y, -4, 3);
-            coins += Engine.objects.Count(o => o.CompareTag("Coin") && o.transform.position.x == at.x && o.transform.position.y == at.y + 1.2f);
+            foreach (var coin in Engine.objects.Where(o => o.CompareTag("Coin") && o.transform.position.x > 6))
+            {
+                Assert.Equal(at.y + 1.2f, coin.transform.position.y);
+                coins++;
+            }
         }
         Assert.Equal(3, kinds.Count);
         Assert.InRange(coins, 1, 20);
@@ -123,10 +127,12 @@ public class GameTests
     {
         Load("Game");
         Get<Rigidbody2D>("Player").gravityScale = 0;
+        GameObject.Find("Player").transform.position = new Vector2(-6, 20);
         var logic = Get<GameLogicScript>("GameLogic");
+        logic.coinCollector.coinScore = 40;
         Run("wait 600");
         Assert.Equal(6, logic.Ground1MoveScript.moveSpeed);
-        logic.coinCollector.coinScore = 50;
+        logic.coinCollector.coinScore = 41;
         Run("wait 610");
         Assert.Equal(6 * 1.1f, logic.Ground2MoveScript.moveSpeed, 3);
         Assert.Equal(logic.coinMoveScript.moveSpeed, Engine.objects.Last(o => o.CompareTag("Floor")).GetComponent<LevelMovement>().moveSpeed);
@@ -143,8 +149,7 @@ public class GameTests
         Run("wait 30");
         Assert.True(Get<AudioSource>("GameLogic").isPlaying);
         Assert.Equal("Your Score is: 2", Get<Text>("GameOverScreen").text);
-        Assert.Null(GameObject.Find("GroundSpawner"));
-        Assert.Null(GameObject.Find("Points"));
+        Assert.All(new[] { "GroundSpawner", "Points" }, name => Assert.Null(GameObject.Find(name)));
         Assert.False(Themes()[1].isPlaying);
         Run("GameLogic Restart", "wait 1", "GameLogic Exit");
         Assert.Equal("0", Get<Text>("Points").text);

@@ -1,4 +1,4 @@
-// The plain Unity engine stand-in, continued: the scene manager and the UI types that the scripts use.
+// The stand-in for the Unity engine, continued: scenes and UI types.
 using System;
 using System.Collections.Generic;
 
