@@ -98,7 +98,7 @@ public static class Program
         var playerScript = Set(player.AddComponent<PlayerScript>(), "rb", Set(player.AddComponent<Rigidbody2D>(), "gravityScale", 3.6f),
             "logicScript", logicScript, "playerJump", player.AddComponent<AudioSource>(),
             "floorScript", Set(feet.AddComponent<FloorDetectionScript>(), "Player", player));
-        Piece("Ground", "Floor", 10, 40, 1, false);
+        Piece("Ground", "Floor", 3, 26, 1, false);
         var spawner = Make("GroundSpawner", 12, 0);
         Set(spawner.AddComponent<GroundSpawnScript>(), "logicScript", logicScript, "GroundTypeOne", ground1.gameObject,
             "GroundTypeTwo", ground2.gameObject, "GroundTypeThree", ground3.gameObject, "Coin", coin.gameObject);
