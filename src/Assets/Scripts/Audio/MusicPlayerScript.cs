@@ -54,7 +54,7 @@ public class MusicPlayerScript : MonoBehaviour
 
         if(GameObject.FindGameObjectWithTag("MusicPlay") == null)
         {
-            GameObject BackgroundMusic = Instantiate(BGM);
+            Instantiate(BGM);
             script = GameObject.FindGameObjectWithTag("MusicPlay").AddComponent<BackgroundMusicScript>();
         }
 
