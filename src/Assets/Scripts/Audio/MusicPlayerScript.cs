@@ -77,9 +77,9 @@ public class MusicPlayerScript : MonoBehaviour
 
         musicVolume = volume;
 
-        int testVolume = (int)(100 * volume);
+        int volumePercent = (int)(100 * volume);
 
-        MusicText.text = testVolume.ToString();
+        MusicText.text = volumePercent.ToString();
 
 
 
@@ -91,9 +91,9 @@ public class MusicPlayerScript : MonoBehaviour
 
         sfxVolume = volume;
 
-        int testVolume = (int)(100 * volume);
+        int volumePercent = (int)(100 * volume);
 
-        SFXText.text = testVolume.ToString();
+        SFXText.text = volumePercent.ToString();
 
     }
 
